@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class FXControl : MonoBehaviour {
+
+    public void OffEnabled()
+    {
+        gameObject.SetActive(false);
+    }
+}
