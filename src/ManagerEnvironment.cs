@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using Test;
 
 /// <summary>
 /// Builds barrier and scenery segments along Y, then keeps only a small window around the player

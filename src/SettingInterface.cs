@@ -1,4 +1,3 @@
-using Evereal.ShareHub;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// менеджер сцены обучения
+public class GameManagerTutor : MonoBehaviour
+{
+}
