@@ -23,9 +23,7 @@ public class AudioControll
 
     public void SetPitchLevel(float value)
     {
-        // Pitch takes the previous level; the new value reaches the pitch on the next ValueLevel
-        // call.
-        audioSourse.pitch = level;
         level = value;
+        audioSourse.pitch = level;
     }
 }

@@ -66,7 +66,7 @@ public class AwardsInterface : MonoBehaviour
             // 30/30.
             if (progress > stageProgress[2])
             {
-                SwichAchieve(nameProgress, stageProgress[2], stageProgress[2], 0);
+                SwichAchieve(nameProgress, stageProgress[2], stageProgress[2], 3);
             }
             else if (progress > stageProgress[1])
             {

@@ -46,29 +46,28 @@ public class CongratulationsGame : MonoBehaviour
         {
             testInt = gameResult.firstTime;
             time50m.text = GameResult.ReturnStringTime(testInt.ToString(),true);
-            // A time of 0 means the mark was not reached, so nothing is sent, but 0 still goes to
-            // the downGood best and may replace a real best time.
+            // A time of 0 means the mark was not reached, so nothing is sent or stored as a best.
             if (testInt > 0)
             {
                 client.PostResult(testInt.ToString(), 50.ToString() + "TestPromo");
+                AddValueToMemory("Time50Test", testInt, true);
             }
-            AddValueToMemory("Time50Test", testInt, true);
 
             testInt = gameResult.secondTime;
             time100m.text = GameResult.ReturnStringTime(testInt.ToString(),true);
             if (testInt > 0)
             {
                 client.PostResult(testInt.ToString(), 100.ToString() + "TestPromo");
+                AddValueToMemory("Time100Test", testInt, true);
             }
-            AddValueToMemory("Time100Test", testInt, true);
 
             testInt = gameResult.thirdTime;
             time200m.text = GameResult.ReturnStringTime(testInt.ToString(),true);
             if (testInt > 0)
             {
                 client.PostResult(testInt.ToString(), 200.ToString() + "TestPromo");
+                AddValueToMemory("Time200Test", testInt, true);
             }
-            AddValueToMemory("Time200Test", testInt, true);
         }
         else
         {
@@ -77,24 +76,24 @@ public class CongratulationsGame : MonoBehaviour
             if (testInt > 0)
             {
                 client.PostResult(testInt.ToString(), 50.ToString() + "Test");
+                AddValueToMemory("Time50Test", testInt, true);
             }
-            AddValueToMemory("Time50Test", testInt, true);
 
             testInt = gameResult.secondTime;
             time100m.text = GameResult.ReturnStringTime(testInt.ToString(),true);
             if (testInt > 0)
             {
                 client.PostResult(testInt.ToString(), 100.ToString() + "Test");
+                AddValueToMemory("Time100Test", testInt, true);
             }
-            AddValueToMemory("Time100Test", testInt, true);
 
             testInt = gameResult.thirdTime;
             time200m.text = GameResult.ReturnStringTime(testInt.ToString(),true);
             if (testInt > 0)
             {
                 client.PostResult(testInt.ToString(), 200.ToString() + "Test");
+                AddValueToMemory("Time200Test", testInt, true);
             }
-            AddValueToMemory("Time200Test", testInt, true);
         }
 
         meters.text = metersEnter.ToString("##");

@@ -174,6 +174,7 @@ public class GameLoop : MonoBehaviour {
 	{
         playerAnimator.SetFloat("Blend", speedPlayer);
         SpeedPlayer(begin);
+        audioControll.ValueLevel(speedPlayer);
         if (begin == true)
         {
             // Unscaled time keeps the timer running even if timeScale is changed.

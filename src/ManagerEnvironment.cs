@@ -113,11 +113,11 @@ public class ManagerEnvironment : MonoBehaviour {
         // No bottle is placed once three have been collected.
         if (GameLoop.coffee < 3)
         {
-            // Range(0,100) gives 0..99, and the test is <=, so a chance of 100 always places a
-            // bottle and 0 still places one 1% of the time.
+            // Range(0,100) gives 0..99, and the test is <, so a chance of 100 always places a
+            // bottle and 0 never does.
             _randomValue = (byte)UnityEngine.Random.Range(0, 100);
 
-            if (_randomValue <= chance)
+            if (_randomValue < chance)
             {
                 // Index 0 is never chosen, so the bottle never appears on the first barrier.
                 _bottle.transform.position = _barriers[UnityEngine.Random.Range(1, _barriers.Length)].GetComponent<BarrierBlock>().spawnPosition.position;
