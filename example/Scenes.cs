@@ -70,7 +70,7 @@ public static class Scenes
         GameObject clientObject = Make.Obj("Client");
         ClientServer client = clientObject.AddComponent<ClientServer>();
         clientObject.AddComponent<ShareController>();
-        Make.Obj("Push").AddComponent<AuthorizationToServer>().client = client;
+        Make.Obj("PushService").AddComponent<AuthorizationToServer>().client = client;
         GameObject manager = Make.Obj("Game Manager");
         InterfaceManager ui = manager.AddComponent<InterfaceManager>();
         AppodealMainMenu ads = manager.AddComponent<AppodealMainMenu>();
@@ -198,7 +198,7 @@ public static class Scenes
         ui.firstScreen = client.firstScreen = Make.Obj("FirstScreen", canvas, false);
         Make.Btn("EnterName", ui.firstScreen, ui.OpenPopEnterName);
         ui.enterName = client.enterNamePop = Make.Obj("NamePopup", canvas, false);
-        client.enterName = Make.Label("Name", ui.enterName);
+        client.enterName = Make.Label("NameInput", ui.enterName);
         Make.Btn("SendName", ui.enterName, client.ChangeNickname);
         client.errorString = Make.Label("Error", canvas, "No connection", false).gameObject;
         ui.loadLevelBar = Make.Obj("LoadBar", canvas, false).AddComponent<LoadLevelBar>();
