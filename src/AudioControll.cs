@@ -12,11 +12,11 @@ public class AudioControll
         // by over 0.2, so small dips keep the pitch.
         if (value - level > 0.05f)
         {
-            level = ((int)((level + 0.1f) * 10f) / 10f);
+            level = Mathf.Round((level + 0.1f) * 10f) / 10f;
         }
         else if (value - level < -0.2f)
         {
-            level = ((int)((level - 0.1f) * 10f) / 10f);
+            level = Mathf.Round((level - 0.1f) * 10f) / 10f;
         }
         audioSourse.pitch = level;
     }

@@ -84,7 +84,7 @@ public class ClientServerInGame : MonoBehaviour
 
     public void PostCoffeRezult()
     {
-        if (GameLoop.coffee > 0)
+        if (GameLoop.coffee > 0 && ClientServer.promoCode != null)
         {
             send.SetActive(true);
             WWWForm postData = new WWWForm();

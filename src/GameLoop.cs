@@ -373,8 +373,8 @@ public class GameLoop : MonoBehaviour {
     {
         while (begin)
         {
-            yield return new WaitForSeconds(0.1f);
             timer.SetTime(timeOfLife);
+            yield return new WaitForSeconds(0.1f);
         }
     }
 
@@ -444,7 +444,8 @@ public class GameLoop : MonoBehaviour {
         begin = false;
         finalDist = (int)player.transform.position.y;
 		finalTime = Time.time - timeMove;
-		gameResult.SetFinalTime(timePassed);
+		if (isVictory)
+			gameResult.SetFinalTime(timePassed);
 		gameResult.TimeDistance(player.transform.position.y,timePassed);
 
         SaveToMemory.SetAfterTutor();

@@ -75,7 +75,7 @@ public class GameResult {
     public float GetCoefficientMovement(float currentPosition, float timeLifePlayer)
     {
         
-        coefficientMovement = (timeLifePlayer / ((200 - currentDistance) / ((currentPosition - distanceTraveled) * 4)));
+        coefficientMovement = (timeLifePlayer / ((200 - currentPosition) / ((currentPosition - distanceTraveled) * 4)));
         distanceTraveled = currentPosition;
         return coefficientMovement;
     }
@@ -86,18 +86,23 @@ public class GameResult {
         string stringTime;
         float stringTimeDeltaFloat;
         stringTime = Mathf.Floor(fTime).ToString("##");
-        stringTimeDeltaFloat = fTime - Mathf.Floor(fTime);
+        stringTimeDeltaFloat = Mathf.Round((fTime - Mathf.Floor(fTime)) * 100f);
         if (!residue) { return stringTime; }
         {
-            if (stringTimeDeltaFloat >= 0.01f)
+            if (stringTimeDeltaFloat >= 100f)
             {
-                if (stringTimeDeltaFloat < 0.1f)
+                stringTime = (Mathf.Floor(fTime) + 1).ToString("##");
+                stringTimeDeltaFloat = 0;
+            }
+            if (stringTimeDeltaFloat >= 1f)
+            {
+                if (stringTimeDeltaFloat < 10f)
                 {
-                    stringTime += "'0" + (stringTimeDeltaFloat * 100f).ToString("##")+"''";
+                    stringTime += "'0" + stringTimeDeltaFloat.ToString("##")+"''";
                 }
                 else
                 {
-                    stringTime += "'" + (stringTimeDeltaFloat * 100f).ToString("##") + "''";
+                    stringTime += "'" + stringTimeDeltaFloat.ToString("##") + "''";
                 }
             }
             else

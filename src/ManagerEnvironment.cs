@@ -33,8 +33,8 @@ public class ManagerEnvironment : MonoBehaviour {
     byte _randomValue;
 
     /// <summary>
-    /// Bottle chance in percent, indexed by [bottles already taken 0..2, stage 0..11]; an index
-    /// outside this range throws.
+    /// Bottle chance in percent, indexed by [bottles already taken 0..2, stage 0..11]; past them the
+    /// last row and column are used.
     /// </summary>
     private byte[,] chanceOfPrecipitation = new byte[3, 12] {
         {0,  5,  7, 9,  15, 20, 25, 30, 50, 80, 90, 100},
@@ -177,7 +177,7 @@ public class ManagerEnvironment : MonoBehaviour {
 
         // The bonus roll happens once, after all barriers exist, because it picks a random filled
         // slot.
-        CastBottle(chanceOfPrecipitation[GameLoop.countBottle, GameLoop.stage]);
+        CastBottle(chanceOfPrecipitation[Mathf.Min(GameLoop.coffee, 2), Mathf.Min(GameLoop.stage, 11)]);
 
     }
 

@@ -65,6 +65,8 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Floor(float f) { return (float)Math.Floor(f); }
+        public static float Round(float f) { return (float)Math.Round(f); }
+        public static int Min(int a, int b) { return Math.Min(a, b); }
     }
 
     public static class Random

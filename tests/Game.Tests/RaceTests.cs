@@ -39,6 +39,9 @@ public class RaceTests : Play
         Assert.NotNull(Find("Results"));
         Assert.Null(Find("Continue"));
         Assert.True(Printed("[event] AfterTutor AfterTutor=1"));
+        Assert.Equal(GameResult.ReturnStringTime("0", true), TextOf("Timer"));
+        Assert.False(PlayerPrefs.HasKey("Time200Test"));
+        Assert.False(Printed("category=200Test"));
     }
 
     [Fact]
@@ -173,6 +176,22 @@ public class RaceTests : Play
         Commands.Click("ToMenu");
         Assert.True(Printed("/api/setCoffee userId=" + ClientServer.idPlayer + "&promo=" + ClientServer.promoCode.Substring(0, 24)));
         Assert.True(Printed("-> {\"status\":\"OK\",\"count\":2}"));
+        Commands.Wait(0.1f);
+        Assert.Equal("Menu", Driver.SceneName);
+    }
+
+    [Fact]
+    public void AfterAContestRaceWithoutAStartCodeToMenuOpensTheMenu()
+    {
+        PlayerPrefs.SetInt("promo", 1);
+        ClientServer.promoCode = null;
+        Open();
+        Commands.Click("Competition");
+        Commands.Wait(5);
+        RunTo(200);
+        Commands.Wait(2);
+        GameLoop.coffee = 1;
+        Assert.True(Commands.Click("ToMenu"));
         Commands.Wait(0.1f);
         Assert.Equal("Menu", Driver.SceneName);
     }

@@ -22,10 +22,21 @@ public class RuleTests : Play
     [InlineData(12.5f, true, "12'50''")]
     [InlineData(3.05f, true, "3'05''")]
     [InlineData(7f, true, "7'0''")]
+    [InlineData(8.099995f, true, "8'10''")]
+    [InlineData(4.997f, true, "5'0''")]
     [InlineData(12.5f, false, "12")]
     public void TimesAreShownAsSecondsAndHundredths(float time, bool residue, string shown)
     {
         Assert.Equal(shown, GameResult.ReturnStringTime(time.ToString(), residue));
+    }
+
+    [Fact]
+    public void ThePaceComparesTheTimeLeftWithTheMetresLeft()
+    {
+        GameResult result = new GameResult();
+        result.GetCoefficientMovement(120.4f, 22.8f);
+        Assert.True(result.GetCoefficientMovement(122, 22.7f) > 1);
+        Assert.True(result.GetCoefficientMovement(123.6f, 10) < 1);
     }
 
     [Theory]
@@ -98,6 +109,26 @@ public class RuleTests : Play
         Assert.False(bottle.activeSelf);
     }
 
+    [Fact]
+    public void TheDrinkRollFollowsTheDrinksTakenAndKeepsTheLastStagePastTheTable()
+    {
+        Driver.Start("Level1");
+        Driver.Frame();
+        GameLoop loop = InScene<GameLoop>();
+        GameObject bottle = Driver.Objects.First(o => o.name == "Bottle(Clone)");
+        GameLoop.stage = 11;
+        GameLoop.coffee = 1;
+        int placed = 0;
+        for (int i = 0; i < 10; i++)
+        {
+            bottle.SetActive(false);
+            loop.Restart();
+            Commands.Wait(0.3f);
+            if (bottle.activeSelf) placed++;
+        }
+        Assert.InRange(placed, 1, 9);
+    }
+
     [Theory]
     [InlineData(true, false, false, 0, true)]
     [InlineData(true, true, false, 1, true)]
@@ -133,5 +164,11 @@ public class RuleTests : Play
         Assert.Equal(0.5f, audio.audioSourse.pitch);
         float[] pitches = new float[] { 0.6f, 0.5f, 0.3f, 1 }.Select(v => { audio.ValueLevel(v); return audio.audioSourse.pitch; }).ToArray();
         Assert.Equal(new[] { 0.6f, 0.6f, 0.5f, 0.6f }, pitches);
+        audio.SetPitchLevel(2.1f);
+        audio.ValueLevel(3);
+        Assert.Equal(2.2f, audio.audioSourse.pitch);
+        audio.SetPitchLevel(0.7f);
+        audio.ValueLevel(0);
+        Assert.Equal(0.6f, audio.audioSourse.pitch);
     }
 }
