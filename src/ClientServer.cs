@@ -541,6 +541,12 @@ public class ClientServer : MonoBehaviour
             boardResult[i].transform.FindChild("Name").GetComponent<Text>().text = WWW.UnEscapeURL(result.records[1 + i * 2]);
             boardResult[i].transform.FindChild("Time").GetComponent<Text>().text = time;
             }
+            else
+            {
+            boardResult[i].transform.FindChild("Number").GetComponent<Text>().text = string.Empty;
+            boardResult[i].transform.FindChild("Name").GetComponent<Text>().text = string.Empty;
+            boardResult[i].transform.FindChild("Time").GetComponent<Text>().text = string.Empty;
+            }
         }
 
         place.transform.FindChild("Number").GetComponent<Text>().text = result.rank.ToString();

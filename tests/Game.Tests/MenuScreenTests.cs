@@ -100,6 +100,21 @@ public class MenuScreenTests : Play
     }
 
     [Fact]
+    public void AShorterBoardShowsNoRowOfTheBoardBefore()
+    {
+        PlayerPrefs.SetInt("promo", 1);
+        Open();
+        User();
+        Post("6.67", "200TestPromo");
+        Commands.Click("Leaderboard");
+        Commands.Wait(0.1f);
+        Assert.NotEqual("", Cell("Row1", "Name"));
+        Commands.Click("COMPETITION");
+        Commands.Wait(0.1f);
+        Assert.All(new[] { "Row1", "Row2", "Row3", "Row4", "Row5" }, row => Assert.Equal(new[] { "", "", "" }, Row(row)));
+    }
+
+    [Fact]
     public void BoardsAreCachedEachOnItsOwn()
     {
         Open();
