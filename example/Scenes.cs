@@ -340,7 +340,7 @@ public static class Scenes
         GameObject tutorObject = Make.Obj("Tutor", canvas);
         Animator tutorAnimator = tutorObject.AddComponent<Animator>();
         TutorControl tutor = tutorObject.AddComponent<TutorControl>();
-        GameObject slider = Make.Obj("Slider", canvas, false);
+        GameObject slider = Make.Obj("Slider", canvas, true);
         tutor.slidirAnimator = slider.AddComponent<Animator>();
         tutor.sliderTransform = (RectTransform)slider.transform;
         tutor.arrow = Make.Obj("Arrow", canvas, false);

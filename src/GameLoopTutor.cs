@@ -4,8 +4,8 @@ using UnityEngine.SceneManagement;
 // игровой цикл обучения: бег как в GameLoop и шаги обучения.
 // Акты: 1 - бег одним пальцем, 2 - бег вторым пальцем, 3 - смена дорожки вправо, 4 - влево,
 // 5 - прыжок, 6 - финиш. Акты 3-6 начинаются остановкой у TriggerPhaseTutor; жест акта
-// разрешён, пока забег стоит, и после жеста бег продолжается. Кнопка продолжения в 6 акте
-// завершает обучение.
+// разрешён, пока забег стоит (в 3 и 5 актах - после кнопки продолжения и подсказки), и после
+// жеста бег продолжается. Кнопка продолжения в 6 акте завершает обучение.
 public class GameLoopTutor : MonoBehaviour
 {
     public static bool begin;
@@ -60,9 +60,9 @@ public class GameLoopTutor : MonoBehaviour
         }
 
         int act = TutorControl.actNumber;
-        testSwipe.rightSwipe = act == 3 && !begin;
+        testSwipe.rightSwipe = act == 3 && !begin && tutorAnimator.GetBool("3.5Act");
         testSwipe.leftSwipe = act == 4 && !begin;
-        testSwipe.jumpSwipe = act == 5 && !begin;
+        testSwipe.jumpSwipe = act == 5 && !begin && tutorAnimator.GetBool("JottingOff");
 
         if (act == 1 && fingers == 1 || act == 2 && fingers == 2)
         {
