@@ -107,9 +107,10 @@ public class ClientServerInGame : MonoBehaviour
         yield return www;
         if (www.error != null)
         {
-            PostCoffeRezult();
             send.SetActive(false);
             error.SetActive(true);
+            yield return new WaitForSeconds(1f);
+            PostCoffeRezult();
         }
         else
         {

@@ -13,10 +13,10 @@ public class CongratulationsCompetition : MonoBehaviour {
         // Stage is stored from 0 and shown from 1.
         stage.text = (stageNumber + 1).ToString();
 
-        // The "##" format shows nothing for 0, and the server gets the same string.
-        meters.text = metersEnter.ToString("##");
+        // Whole metres, 0 included; the server gets the same string.
+        meters.text = metersEnter.ToString("0");
 
-		maximumSpeed.text = gameResult.maximumSpeed.ToString("##.#");
-		client.PostResultCompetition(metersEnter.ToString("##"));
+		maximumSpeed.text = gameResult.maximumSpeed.ToString("0.#");
+		client.PostResultCompetition(metersEnter.ToString("0"));
     }
 }

@@ -35,7 +35,7 @@ public class CongratulationsGame : MonoBehaviour
         // Stores the highest stage reached, counted from 1.
         AddValueToMemory("maxStage", stageNumber + 1,false);
 
-		maximumSpeed.text = gameResult.maximumSpeed.ToString("##.#");
+		maximumSpeed.text = gameResult.maximumSpeed.ToString("0.#");
 		AddValueToMemory("MaxSpeed", gameResult.maximumSpeed,false);
 
         float testInt;
@@ -96,7 +96,7 @@ public class CongratulationsGame : MonoBehaviour
             }
         }
 
-        meters.text = metersEnter.ToString("##");
+        meters.text = metersEnter.ToString("0");
 
         // A running total across runs, read by the generalDistance award.
         PlusValueToMemory("generalDistance", metersEnter);

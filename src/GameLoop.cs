@@ -65,6 +65,7 @@ public class GameLoop : MonoBehaviour {
     public TestSwipe testSwipe;
     GameResult gameResult;
     MultiplierSpeed multiplierSpeed;
+    Coroutine deceleration;
 
 
     public bool competition;
@@ -187,6 +188,7 @@ public class GameLoop : MonoBehaviour {
             {
                 timer.SetTime(0);
                 EndDistance(false);
+                return;
             }
             if (!Player.jump)
             {
@@ -352,9 +354,10 @@ public class GameLoop : MonoBehaviour {
 
         speedPlayer = speedPlayer * decelerationCollisionCoef;
 
-        // Each collision starts its own 2 s coroutine; the earliest one to end restores normal
-        // speed even if a newer hit happened.
-        StartCoroutine(Deceleration());
+        // Each collision stops the slowdown of the hit before and starts its own 2 s coroutine.
+        if (deceleration != null)
+            StopCoroutine(deceleration);
+        deceleration = StartCoroutine(Deceleration());
     }
 
     public IEnumerator DetermineMaximumSpeed()

@@ -19,11 +19,11 @@ public class LineRender : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		line = GetComponent<LineRenderer> ();
-		line.SetVertexCount (countLine*2);
+		line.SetVertexCount (countLine*(horizontal && vertical ? 4 : 2));
 		tiktak = 0;
 		counter = 0;
 		// Two vertices per line.
-		pos = new Vector3[countLine*2];
+		pos = new Vector3[countLine*(horizontal && vertical ? 4 : 2)];
 		if (horizontal){
 		for (int i = 0; i < countLine; i++) {
 				// Direction alternates so one line strip zigzags; countLine 3, distanceCube 1

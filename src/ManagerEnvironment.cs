@@ -68,7 +68,8 @@ public class ManagerEnvironment : MonoBehaviour {
 
 	void Start ()
 	{
-		// Restart destroys and recreates only the barriers; the scenery is left in place.
+		// Restart destroys and recreates the barriers; the scenery is kept and switched back to its
+		// first two pieces.
 		_eventManager.Restart += Restart;
 		StartLevel ();
 		if (!competition) {
@@ -88,6 +89,11 @@ public class ManagerEnvironment : MonoBehaviour {
         for (int i = 0; i < _barriers.Length; i++)
         {
             Destroy(_barriers[i]);
+        }
+
+        for (int i = 0; i < _environments.Length; i++)
+        {
+            _environments[i].SetActive(i < 2);
         }
 
         StartLevel();

@@ -127,6 +127,8 @@ namespace UnityEngine
             return Driver.StartCoroutine(this, routine);
         }
 
+        public void StopCoroutine(Coroutine routine) { Driver.StopCoroutine(routine); }
+
         public void Invoke(string methodName, float time)
         {
             Driver.invokes.Add(new Driver.Pending { owner = this, method = methodName, due = Time.time + time });

@@ -159,6 +159,7 @@ public class RaceTests : Play
         Assert.Null(Find("Results"));
         Assert.Equal(0, Y());
         Assert.Equal("32'0''", TextOf("Timer"));
+        Assert.Equal(new float[] { 0, 15 }, ActiveY("Scene"));
         Commands.Wait(5);
         Assert.True(GameLoop.begin);
         Assert.Empty(Clones("Beach1-").Intersect(track));
@@ -178,6 +179,21 @@ public class RaceTests : Play
         Assert.True(Printed("-> {\"status\":\"OK\",\"count\":2}"));
         Commands.Wait(0.1f);
         Assert.Equal("Menu", Driver.SceneName);
+    }
+
+    [Fact]
+    public void AFailedClaimShowsTheErrorAndIsSentAgainASecondLater()
+    {
+        Finish();
+        GameLoop.coffee = 1;
+        StopServer();
+        Commands.Click("ToMenu");
+        int frames = 0;
+        while (Lines.Count(l => l.StartsWith("[www] POST http://www.game-backend.example/api/setCoffee")) < 2 && frames++ < 60)
+            Driver.Frame();
+        Assert.InRange(frames, 30, 32);
+        Assert.True(Find("ErrorInGame").activeSelf);
+        Assert.NotNull(Find("Sending"));
     }
 
     [Fact]
@@ -280,6 +296,10 @@ public class RaceTests : Play
         grid.countLine = 2;
         Driver.Frame();
         Assert.Equal(new[] { V(-4.5f, 0), V(-4.5f, 15), V(-3.5f, 15), V(-3.5f, 0) }, points());
+        grid.horizontal = true;
+        grid.countLine = 1;
+        Driver.Frame();
+        Assert.Equal(new[] { V(4.5f, 0), V(-4.5f, 0), V(-4.5f, 15), V(-4.5f, 0) }, points());
     }
 
     [Fact]

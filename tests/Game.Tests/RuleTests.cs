@@ -53,7 +53,7 @@ public class RuleTests : Play
     public void EachStageHasLessTimeDownToTheLastEntry()
     {
         Driver.Start("Level1");
-        Driver.Frame();
+        Commands.Wait(0.5f);
         Assert.Equal(35, GameLoop.timeOfLife);
         GameLoop loop = InScene<GameLoop>();
         Assert.Equal(new float[] { 32, 30, 28, 26, 24, 22, 20, 18, 16, 14, 12, 12, 12 },
@@ -113,7 +113,7 @@ public class RuleTests : Play
     public void TheDrinkRollFollowsTheDrinksTakenAndKeepsTheLastStagePastTheTable()
     {
         Driver.Start("Level1");
-        Driver.Frame();
+        Commands.Wait(0.5f);
         GameLoop loop = InScene<GameLoop>();
         GameObject bottle = Driver.Objects.First(o => o.name == "Bottle(Clone)");
         GameLoop.stage = 11;
