@@ -7,11 +7,7 @@ public class Achive
     /// </summary>
     public int[] maxStage = new int[3] { 3, 10, 30 };
 
-    /// <summary>
-    /// The second and third thresholds are equal, so the middle branch in AchieveProgress never
-    /// runs for this key.
-    /// </summary>
-    public int[] generalDistance = new int[3] { 1000, 100000, 100000 };
+    public int[] generalDistance = new int[3] { 1000, 10000, 100000 };
     public int[] countMove = new int[3] { 10, 100, 1000 };
     public int[] countJumpBarrier = new int[3] { 20, 200, 2000 };
     public int[] countCoffee = new int[3] { 3, 30, 300 };

@@ -315,7 +315,6 @@ public class ClientServer : MonoBehaviour
     IEnumerator ChangeNicknameResponse(WWW www)
     {
         yield return www;
-        ChangeNickname change = JsonUtility.FromJson<ChangeNickname>(www.text);
         if (www.error != null)
         {
             errorString.SetActive(true);
@@ -323,6 +322,7 @@ public class ClientServer : MonoBehaviour
         }
         else
         {
+            ChangeNickname change = JsonUtility.FromJson<ChangeNickname>(www.text);
             if (errorString.activeSelf)
             {
                 errorString.SetActive(false);
@@ -773,7 +773,7 @@ public class ClientServer : MonoBehaviour
 
     public void GetCheckPromo(string promo)
     {
-        string link = patch + "/api/checkContest?userId=" + idPlayer + "&promo=" + promo;
+        string link = patch + "/api/checkContest?userId=" + idPlayer + "&promo=" + WWW.EscapeURL(promo);
         WWW www = new WWW(link);
         Debug.Log("Send promo check  " + link);
         StartCoroutine(CheckPromoResponse(www, promo));

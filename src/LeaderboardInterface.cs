@@ -23,7 +23,7 @@ public class LeaderboardInterface : MonoBehaviour {
 
     public void OpenLeaderboard()
     {
-        dist200.SwichDistance();
+        all.SwichDistance();
 
     }
 

@@ -56,8 +56,8 @@ public class LeaderboardSwichMode : MonoBehaviour {
 
         if (gameObject.name == "WORLDWIDE")
         {
-            // Worldwide always requests the 200 board, whatever distance tab was last picked.
-            client.GetResultLeaderBoardMode(200 + "Test", 1, 200);
+            // Worldwide selects the 200 distance tab, which requests the 200 board.
+            dist3.GetComponent<LeaderboardSwich>().SwichDistance();
 
 
         }
