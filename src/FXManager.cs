@@ -40,7 +40,7 @@ public class PullFX
 {
     GameObject[] massObject;
     int counter;
-    bool canvas;
+    bool isCanvas;
 	
     /// <summary>
     /// The count objects are made up front; count must be at least 1, or GetEffect indexes an empty
@@ -49,7 +49,7 @@ public class PullFX
     public PullFX(GameObject effect, int count, bool isCanvas, Transform canvas)
     {
         counter = 0;
-        this.canvas = isCanvas;
+        this.isCanvas = isCanvas;
         massObject = new GameObject[count];
 
         for (int g = 0; g < count; g++)
@@ -66,7 +66,7 @@ public class PullFX
     /// </summary>
     public void GetEffect(Vector3 positionEffect, float scale)
     {
-        if (canvas == false)
+        if (isCanvas == false)
         {
             massObject[counter].transform.position = positionEffect;
         }
