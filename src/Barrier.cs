@@ -36,10 +36,10 @@ public class Barrier : MonoBehaviour
         eventManager.UseCollisionBarrier();
 
         if (!isPow)
-            FXManager.bamFX.GetEffect(new Vector3(other.bounds.center.x, other.bounds.center.y, other.bounds.center.z) - Vector3.up / 4, 1.3f);
+            FXManager.bamFX.GetEffect(other.bounds.center - Vector3.up / 4, 1.3f);
         else
         {
-            FXManager.powFX.GetEffect(new Vector3(other.bounds.center.x, other.bounds.center.y, other.bounds.center.z) - Vector3.up / 4, 1.3f);
+            FXManager.powFX.GetEffect(other.bounds.center - Vector3.up / 4, 1.3f);
             // Pow barriers disable themselves after a hit, so they hit only once.
             gameObject.SetActive(false);
         }

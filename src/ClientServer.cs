@@ -553,7 +553,7 @@ public class ClientServer : MonoBehaviour
         place.transform.FindChild("Name").GetComponent<Text>().text = namePlayer;
         place.transform.FindChild("Time").GetComponent<Text>().text = string.Empty;
 
-        placeProcent.transform.FindChild("Number").GetComponent<Text>().text = (((float)result.rank / (float)result.total) * 100.0f).ToString() + "%";
+        placeProcent.transform.FindChild("Number").GetComponent<Text>().text = (((float)result.rank / result.total) * 100.0f).ToString() + "%";
         placeProcent.transform.FindChild("Name").GetComponent<Text>().text = namePlayer;
         placeProcent.transform.FindChild("Time").GetComponent<Text>().text = string.Empty;
     }

@@ -36,9 +36,9 @@ public class ClientServerInGame : MonoBehaviour
         postData.AddField("category", "competitionTest");
         postData.AddField("country", "all");
         postData.AddField("userId", ClientServer.idPlayer);
-        postData.AddField("result", "" + result);
+        postData.AddField("result", result);
 
-        string verify = Md5Sum(ClientServer.idPlayer + ClientServer.idPlayer +"competitionTestall"+ ""+result);
+        string verify = Md5Sum(ClientServer.idPlayer + ClientServer.idPlayer +"competitionTestall"+ result);
         string url = patch + "/api/leaderboard";
         postData.AddField("verify", verify);
         WWW www = new WWW(url, postData);
@@ -52,9 +52,7 @@ public class ClientServerInGame : MonoBehaviour
         System.Security.Cryptography.MD5CryptoServiceProvider md5 = new System.Security.Cryptography.MD5CryptoServiceProvider();
         byte[] hashBytes = md5.ComputeHash(bytes);
 
-        var str = System.Convert.ToBase64String(hashBytes);
-
-        return str;
+        return System.Convert.ToBase64String(hashBytes);
     }
     public void SharingSocial(string soc)
     {

@@ -160,7 +160,7 @@ public class GameLoop : MonoBehaviour {
         // stage was just set to 0, so this always picks 35 here; the bound check matters for
         // Restart.
         if (stage < 12)
-            timeOfLife = lifeOfStage[(int)stage];
+            timeOfLife = lifeOfStage[stage];
         else
             timeOfLife = lifeOfStage[11];
     }
@@ -257,7 +257,7 @@ public class GameLoop : MonoBehaviour {
                     if (stage > 11)
                         timeOfLife += lifeOfStage[11] - 10;
                     else
-                        timeOfLife += lifeOfStage[(int)stage] - 10;
+                        timeOfLife += lifeOfStage[stage] - 10;
 
                 }
             }
@@ -465,13 +465,13 @@ public class GameLoop : MonoBehaviour {
     {
         if (competition == false)
         {
-            CONGRATULATIONS.SetResult(((int)stage), gameResult, finalDist,competition);
+            CONGRATULATIONS.SetResult(stage, gameResult, finalDist,competition);
             sharingButton.SetActive(true);
             CONGRATULATIONS.gameObject.SetActive(true);
         }
         else
         {
-            CongratulationsCompetition.GetComponent<CongratulationsCompetition>().SetResult(((int)stage), player.transform.position.y,gameResult);
+            CongratulationsCompetition.GetComponent<CongratulationsCompetition>().SetResult(stage, player.transform.position.y,gameResult);
             CongratulationsCompetition.SetActive(true);
         }
 
@@ -486,7 +486,7 @@ public class GameLoop : MonoBehaviour {
         // Continue moves to the next stage; the table keeps the last time for every stage past 11.
         stage++;
         if (stage < 12)
-            timeOfLife = lifeOfStage[(int)stage];
+            timeOfLife = lifeOfStage[stage];
         else
             timeOfLife = lifeOfStage[11];
 

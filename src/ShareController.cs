@@ -8,7 +8,6 @@ using Object = UnityEngine.Object;
 #endregion
 
 public class ShareController : MonoBehaviour {
-	public ShareController () : base () {;}
 	public void ShareIt(string app, string messag) {
 		// Only "ok" gets the two ids from App joined with ';'; all other apps get an empty string.
 		if(app != "ok") {
