@@ -388,7 +388,7 @@ public class ClientServer : MonoBehaviour
             BannerResponse bannerResponse = JsonUtility.FromJson<BannerResponse>(www.text);
             if (bannerResponse.status == "OK")
             {
-                gameObject.GetComponent<ShareController>().ShareIt(soc, "http://www.game-backend.example/api/banner?id=" + bannerResponse.id);
+                gameObject.GetComponent<ShareController>().ShareIt(soc, patch + "/api/banner?id=" + bannerResponse.id);
             }
         }
     }
