@@ -38,61 +38,61 @@ public class CongratulationsGame : MonoBehaviour
 		maximumSpeed.text = gameResult.maximumSpeed.ToString("0.#");
 		AddValueToMemory("MaxSpeed", gameResult.maximumSpeed,false);
 
-        float testInt;
+        float time;
 
         // The promo flag only changes the result tag sent to the server; the local keys stay the
         // same.
         if (PlayerPrefs.HasKey("promo") && PlayerPrefs.GetInt("promo") == 1)
         {
-            testInt = gameResult.firstTime;
-            time50m.text = GameResult.ReturnStringTime(testInt.ToString(),true);
+            time = gameResult.firstTime;
+            time50m.text = GameResult.ReturnStringTime(time.ToString(),true);
             // A time of 0 means the mark was not reached, so nothing is sent or stored as a best.
-            if (testInt > 0)
+            if (time > 0)
             {
-                client.PostResult(testInt.ToString(), 50.ToString() + "TestPromo");
-                AddValueToMemory("Time50Test", testInt, true);
+                client.PostResult(time.ToString(), 50.ToString() + "TestPromo");
+                AddValueToMemory("Time50Test", time, true);
             }
 
-            testInt = gameResult.secondTime;
-            time100m.text = GameResult.ReturnStringTime(testInt.ToString(),true);
-            if (testInt > 0)
+            time = gameResult.secondTime;
+            time100m.text = GameResult.ReturnStringTime(time.ToString(),true);
+            if (time > 0)
             {
-                client.PostResult(testInt.ToString(), 100.ToString() + "TestPromo");
-                AddValueToMemory("Time100Test", testInt, true);
+                client.PostResult(time.ToString(), 100.ToString() + "TestPromo");
+                AddValueToMemory("Time100Test", time, true);
             }
 
-            testInt = gameResult.thirdTime;
-            time200m.text = GameResult.ReturnStringTime(testInt.ToString(),true);
-            if (testInt > 0)
+            time = gameResult.thirdTime;
+            time200m.text = GameResult.ReturnStringTime(time.ToString(),true);
+            if (time > 0)
             {
-                client.PostResult(testInt.ToString(), 200.ToString() + "TestPromo");
-                AddValueToMemory("Time200Test", testInt, true);
+                client.PostResult(time.ToString(), 200.ToString() + "TestPromo");
+                AddValueToMemory("Time200Test", time, true);
             }
         }
         else
         {
-            testInt = gameResult.firstTime;
-            time50m.text = GameResult.ReturnStringTime(testInt.ToString(),true);
-            if (testInt > 0)
+            time = gameResult.firstTime;
+            time50m.text = GameResult.ReturnStringTime(time.ToString(),true);
+            if (time > 0)
             {
-                client.PostResult(testInt.ToString(), 50.ToString() + "Test");
-                AddValueToMemory("Time50Test", testInt, true);
+                client.PostResult(time.ToString(), 50.ToString() + "Test");
+                AddValueToMemory("Time50Test", time, true);
             }
 
-            testInt = gameResult.secondTime;
-            time100m.text = GameResult.ReturnStringTime(testInt.ToString(),true);
-            if (testInt > 0)
+            time = gameResult.secondTime;
+            time100m.text = GameResult.ReturnStringTime(time.ToString(),true);
+            if (time > 0)
             {
-                client.PostResult(testInt.ToString(), 100.ToString() + "Test");
-                AddValueToMemory("Time100Test", testInt, true);
+                client.PostResult(time.ToString(), 100.ToString() + "Test");
+                AddValueToMemory("Time100Test", time, true);
             }
 
-            testInt = gameResult.thirdTime;
-            time200m.text = GameResult.ReturnStringTime(testInt.ToString(),true);
-            if (testInt > 0)
+            time = gameResult.thirdTime;
+            time200m.text = GameResult.ReturnStringTime(time.ToString(),true);
+            if (time > 0)
             {
-                client.PostResult(testInt.ToString(), 200.ToString() + "Test");
-                AddValueToMemory("Time200Test", testInt, true);
+                client.PostResult(time.ToString(), 200.ToString() + "Test");
+                AddValueToMemory("Time200Test", time, true);
             }
         }
 

@@ -7,7 +7,7 @@ public class GameResult {
     public float finishTime;
 
     public float firstDinstance;
-    public float seсondDinstance;
+    public float secondDinstance;
     public float thirdDinstance;
 
     public float firstTime;

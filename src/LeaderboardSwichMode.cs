@@ -15,7 +15,7 @@ public class LeaderboardSwichMode : MonoBehaviour {
     /// This static field is separate from the one in LeaderboardSwich, so distance and mode
     /// highlights are tracked apart.
     /// </summary>
-    static Text currentDistance;
+    static Text currentMode;
 
 
     private void Start()
@@ -23,7 +23,7 @@ public class LeaderboardSwichMode : MonoBehaviour {
         if (gameObject.name == "WORLDWIDE")
         {
             // "WORLDWIDE" claims the highlight at start so the first switch can reset it to black.
-            currentDistance = GetComponent<Text>();
+            currentMode = GetComponent<Text>();
 
         }
         
@@ -45,13 +45,13 @@ public class LeaderboardSwichMode : MonoBehaviour {
         }
 
 
-        if (currentDistance)
+        if (currentMode)
         {
-            currentDistance.color = new Color32(0, 0, 0, 255);
+            currentMode.color = new Color32(0, 0, 0, 255);
         }
 
         GetComponent<Text>().color = new Color32(255, 99, 37, 255);
-        currentDistance = GetComponent<Text>();
+        currentMode = GetComponent<Text>();
 
 
         if (gameObject.name == "WORLDWIDE")

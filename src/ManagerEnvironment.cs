@@ -36,7 +36,7 @@ public class ManagerEnvironment : MonoBehaviour {
     /// Bottle chance in percent, indexed by [bottles already taken 0..2, stage 0..11]; past them the
     /// last row and column are used.
     /// </summary>
-    private byte[,] chanceOfPrecipitation = new byte[3, 12] {
+    private byte[,] chanceOfBottle = new byte[3, 12] {
         {0,  5,  7, 9,  15, 20, 25, 30, 50, 80, 90, 100},
         {0,  0,  2, 5,  8,  12, 15, 20, 25, 30, 35, 40 },
         {0,  0,  0, 2,  5,  8,  12, 14, 16, 18, 20, 22 }
@@ -183,7 +183,7 @@ public class ManagerEnvironment : MonoBehaviour {
 
         // The bonus roll happens once, after all barriers exist, because it picks a random filled
         // slot.
-        CastBottle(chanceOfPrecipitation[Mathf.Min(GameLoop.coffee, 2), Mathf.Min(GameLoop.stage, 11)]);
+        CastBottle(chanceOfBottle[Mathf.Min(GameLoop.coffee, 2), Mathf.Min(GameLoop.stage, 11)]);
 
     }
 

@@ -14,7 +14,7 @@ public class TestSwipeTutor : MonoBehaviour, IPointerDownHandler, IDragHandler, 
 
 	private float shareScreenWidth;
 	private float shareScreenHeight;
-	private float shareScreenWidthJump;
+	private float shareScreenHeightJump;
 
 	private int roadNumber;
 	
@@ -56,7 +56,7 @@ public class TestSwipeTutor : MonoBehaviour, IPointerDownHandler, IDragHandler, 
 		shareScreenWidth = Screen.width * 0.3f; //0.3f- значение x - разрешение экрана, необходимое, чтобы тапнуть вправо или лево
 		shareScreenHeight = Screen.height * 0.08f;//0.08f- значение y - разрешение экрана, необходимое, чтобы подняться на верх
 		// The jump threshold is taken from the height: 15% of 1920 px is 288 px of upward drag.
-		shareScreenWidthJump = Screen.height * 0.15f;
+		shareScreenHeightJump = Screen.height * 0.15f;
     }
 
 	public void Restart() {
@@ -122,7 +122,7 @@ public class TestSwipeTutor : MonoBehaviour, IPointerDownHandler, IDragHandler, 
 		}
 
 		// Player.jump blocks a second jump while it stays true.
-		if (tapLenghtHeight >= shareScreenWidthJump && jumpSwipe && !Player.jump) { //если касание произведено наверх
+		if (tapLenghtHeight >= shareScreenHeightJump && jumpSwipe && !Player.jump) { //если касание произведено наверх
 			playerAnim.SetBool ("Jump", true);
 			tapLenghtHeight = 0;
 			Player.jump = true;
